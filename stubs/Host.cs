@@ -3,7 +3,7 @@ using MelroLor;
 using Windows.ApplicationModel.Background;
 using Windows.Storage;
 
-ApplicationData.Current.LocalCacheFolder = new StorageFolder(Path.GetFullPath(args[0]));
+ApplicationData.Current.LocalCacheFolder = new StorageFolder(args[0]);
 var registration = new BackgroundTaskRegistration("CacheCleanupTask");
 var deferral = new BackgroundTaskDeferral();
 new CacheCleanupTask().Run(new BackgroundTaskInstance(registration, deferral));
