@@ -40,10 +40,9 @@ namespace MelroLor
                     DateTime lastAccessTime = File.GetLastAccessTime(file.Path);
                     TimeSpan cacheTimeSpan = DateTime.Now - lastAccessTime;
                     var props = await file.GetBasicPropertiesAsync();
-                    double result = cacheTimeSpan.TotalDays;
                     // Strictly over the limit: a file last opened 1.5 days ago is deleted, one opened
                     // exactly 1 day ago is kept. Empty files go regardless of age. A file in use stays.
-                    if (props.Size == 0 || result.CompareTo(cacheTimeToLiveInDays) > 0)
+                    if (props.Size == 0 || cacheTimeSpan.TotalDays.CompareTo(cacheTimeToLiveInDays) > 0)
                     {
                         await file.DeleteAsync();
                     }
